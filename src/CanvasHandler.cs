@@ -48,11 +48,11 @@ public class CanvasHandler : MonoBehaviour
     };
 
     /// <summary>
-    /// Several return codes can map to one chip; F22 and F11 both point to CHIP1.
+    /// Several return codes can map to one chip; F22 and F23 both point to CHIP2, the IO chip.
     /// </summary>
     private static Solution[] PossibleSolutions = new[]
     {
-        new Solution("F22", Chip.CHIP1),
+        new Solution("F22", Chip.CHIP2),
         new Solution("F11", Chip.CHIP1),
         new Solution("F23", Chip.CHIP2),
         new Solution("E07", Chip.CHIP3)
