@@ -109,7 +109,7 @@ public class Scene
     private static bool Seconds(string word, out float seconds) =>
         float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) && seconds >= 0;
 
-    public void Wait(float seconds)
+    private void Wait(float seconds)
     {
         for (var frame = 0; frame < Math.Round(seconds / FrameTime); frame++)
         {
