@@ -58,6 +58,9 @@ public class CanvasHandler : MonoBehaviour
         new Solution("E07", Chip.CHIP3)
     };
 
+    // One generator for both picks: generators made close together can share a clock seed.
+    private static System.Random _random = new System.Random();
+
     void Start()
     {
         NewGame();
@@ -74,15 +77,13 @@ public class CanvasHandler : MonoBehaviour
 
     private void SetProblem()
     {
-        // Creating a new Random on each call seeds it from the clock, so two calls close together
-        // can give the same index.
-        int index = new System.Random().Next(PossibleProblems.Length);
+        int index = _random.Next(PossibleProblems.Length);
         CurrentProblem = PossibleProblems[index];
     }
 
     private void SetSolution()
     {
-        int index = new System.Random().Next(PossibleSolutions.Length);
+        int index = _random.Next(PossibleSolutions.Length);
         CurrentSolution = PossibleSolutions[index];
     }
 
