@@ -114,7 +114,7 @@ public class Manual : MonoBehaviour
         // special case: Hidden
         if (_state == State.Hide)
         {
-            _transitionStartTime = Time.fixedTime;
+            _transitionStartTime = Time.time;
         }
 
         // if it was in ToHide, compute the transitionTime
@@ -122,11 +122,11 @@ public class Manual : MonoBehaviour
         //    currentTime - transitionTime = animationTime - elapsedAnimationTime
         if (_state == State.ToHide)
         {
-            var elapsed = Time.fixedTime - _transitionStartTime;
+            var elapsed = Time.time - _transitionStartTime;
             // The new start is shifted so the remaining progress mirrors the elapsed time.
             // Example: 0.2 s into a 0.5 s hide, the start becomes now − 0.3 s, so the reverse
             // begins at prog 0.6, which is the same spot.
-            _transitionStartTime = Time.fixedTime - (TransitionTime - elapsed);
+            _transitionStartTime = Time.time - (TransitionTime - elapsed);
         }
 
         _state = State.ToShow;
@@ -141,7 +141,7 @@ public class Manual : MonoBehaviour
         // special case: manual is shown
         if (_state == State.Show)
         {
-            _transitionStartTime = Time.fixedTime;
+            _transitionStartTime = Time.time;
         }
 
         // if it was in ToShow, compute the transitionTime
@@ -149,8 +149,8 @@ public class Manual : MonoBehaviour
         //    currentTime - transitionTime = animationTime - elapsedAnimationTime
         if (_state == State.ToShow)
         {
-            var elapsed = Time.fixedTime - _transitionStartTime;
-            _transitionStartTime = Time.fixedTime - (TransitionTime - elapsed);
+            var elapsed = Time.time - _transitionStartTime;
+            _transitionStartTime = Time.time - (TransitionTime - elapsed);
         }
         
         _state = State.ToHide;
@@ -180,8 +180,9 @@ public class Manual : MonoBehaviour
         if (_state == State.Show || _state == State.Hide)
             return; // nothing to do
 
-        // Time.fixedTime is used here to match the start time stored by Show and Hide.
-        var t = Time.fixedTime - _transitionStartTime;
+        // Time.time advances every frame, so the manual moves smoothly, and it matches the start
+        // time stored by Show and Hide.
+        var t = Time.time - _transitionStartTime;
 
         // animationEnded
         if (t >= TransitionTime)

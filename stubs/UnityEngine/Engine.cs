@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float fixedTime { get; internal set; }
+        public static float time { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
     }
 
@@ -60,7 +61,7 @@ namespace UnityEngine
             Input.HeldKeys.Clear();
             Input.MouseHeld = false;
             Input.mousePosition = new Vector3(0, 0, 0);
-            Time.deltaTime = Time.fixedTime = Time.realtimeSinceStartup = 0;
+            Time.deltaTime = Time.fixedTime = Time.time = Time.realtimeSinceStartup = 0;
         }
 
         public static void Start()
@@ -73,6 +74,7 @@ namespace UnityEngine
         {
             Time.deltaTime = seconds;
             Time.fixedTime += seconds;
+            Time.time += seconds;
             Time.realtimeSinceStartup += seconds;
             Send("Update");
         }
