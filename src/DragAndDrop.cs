@@ -116,7 +116,7 @@ public class DragAndDrop : MonoBehaviour
 
     private void BeginDragging(Vector2 pos)
     {
-        var hits = Physics2D.RaycastAll(pos, pos, 0.5f);
+        var hits = Physics2D.RaycastAll(pos, Vector2.zero, 0.5f);
         if (hits.Length == 0)
         {
             return;
