@@ -36,8 +36,6 @@ public class Doggo : MonoBehaviour
     private const float PanelOpenAngle = 160f;
     private const float PanelSpeed = 320f; // deg/s
 
-    private float t;
-
     // the state the panel should move towards (open or closed)
     private enum PanelState
     {
