@@ -3,10 +3,8 @@ public class ManualButtonScript : UnityEngine.MonoBehaviour
     public Manual Manual;
 
     /// <summary>
-    /// Called when the manual button is clicked.
+    /// Called when the manual button is clicked. Shows or hides the manual.
     /// </summary>
-    /// Shows or hides the manual.
-    
     public void OpenManual()
     {
         Manual.Toggle();
